@@ -1,0 +1,33 @@
+using System.Runtime.InteropServices;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace Hineini.Encryption
+{
+    public class UniqueDeviceId
+    {
+        [DllImport("coredll.dll", EntryPoint = "GetDeviceUniqueID", SetLastError = false)]
+        private static extern int GetDeviceUniqueID(
+            [In, Out] byte[] appdata,
+            int cbApplictionData,
+            int dwDeviceIDVersion,
+            [In, Out] byte[] deviceIDOuput,
+            out uint pcbDeviceIDOutput);
+
+        public static string GetDeviceID(string AppString)
+        {
+            byte[] bytes = new byte[AppString.Length];
+            for (int i = 0; i < AppString.Length; i++)
+            {
+                bytes[i] = (byte)AppString[i];
+            }
+
+            int outputLength = bytes.Length;
+            byte[] buff = new byte[20];
+            uint size;
+            GetDeviceUniqueID(bytes, outputLength, 1, buff, out size);
+
+            return System.Text.Encoding.Default.GetString(buff, 0, buff.Length);
+        }
+    }
+}
