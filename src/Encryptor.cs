@@ -13,9 +13,7 @@ namespace Hineini.Encryption
         {
             get
             {
-                string deviceID = Assembly.GetExecutingAssembly().GetName().FullName;
-
-                return UniqueDeviceId.GetDeviceID(deviceID);
+                return UniqueDeviceId.GetDeviceID(Assembly.GetExecutingAssembly().GetName().FullName);
             }
         }
 
@@ -73,9 +71,7 @@ namespace Hineini.Encryption
                 }
                 byte[] decryptedData = ms.ToArray();
 
-                string returnString = Encoding.Unicode.GetString(decryptedData, 0, decryptedData.Length);
-
-                return returnString;
+                return Encoding.Unicode.GetString(decryptedData, 0, decryptedData.Length);
             }
             else
             {
@@ -94,8 +90,8 @@ namespace Hineini.Encryption
         
         private static void PasswordToKey(string password, SymmetricAlgorithm sa)
         {
-            HashAlgorithm sha = new MD5CryptoServiceProvider();
-            byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(password));
+            HashAlgorithm md5 = new MD5CryptoServiceProvider();
+            byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(password));
 
             sa.BlockSize = hash.Length * 8;
             sa.Key = hash;
