@@ -22,12 +22,11 @@ namespace Hineini.Encryption
                 bytes[i] = (byte)AppString[i];
             }
 
-            int outputLength = bytes.Length;
             byte[] buff = new byte[20];
             uint size;
-            GetDeviceUniqueID(bytes, outputLength, 1, buff, out size);
+            GetDeviceUniqueID(bytes, bytes.Length, 1, buff, out size);
 
-            return System.Text.Encoding.Default.GetString(buff, 0, buff.Length);
+            return Encoding.Default.GetString(buff, 0, buff.Length);
         }
     }
 }
